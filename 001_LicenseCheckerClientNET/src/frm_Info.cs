@@ -188,7 +188,7 @@ namespace LicenseCheckerClientNET
             return d < DateTime.Now;
         }
         #endregion
-        private void AddEnabledModulesToListView(EnabledModule[] enabledModules)
+        private void AddEnabledModulesToListView(LicenseCheckerCommon.CommonClasses.EnabledModule[] enabledModules)
         {
             if (enabledModules == null) return;
 
@@ -274,7 +274,7 @@ namespace LicenseCheckerClientNET
             if (MessageBox.Show("Procedere al rilascio della licenza?", "Conferma Operazione",
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
             {
-                if (m_Common.RevokeLicense(false).esitoLC == EsitoLC.Valida)
+                if (m_Common.RevokeLicense(false).esitoLC == EsitoLC.Positivo)
                 {
                     if (MessageBox.Show(Resources.RevokeLicenseOK,
                                         m_Common.ProductName,

@@ -145,7 +145,7 @@ namespace LicenseCheckerClientNET
                 {
                     // A connection failure gets its own message. An empty server message falls
                     // back to the generic help text.
-                    if (r.esitoLC == EsitoLC.ErroreConnessioneLicenza)
+                    if (r.esitoLC == EsitoLC.Errore)
                     {
                         MessageBox.Show(Resources.ErrorCheckOnlineLicense, lcCommon.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }

@@ -42,6 +42,10 @@ namespace LicenseCheckerCommon
         /// </summary>
         public string Release { get; set; }
         /// <summary>
+        /// Indicates whether the product works with sequential versions released
+        /// </summary>
+        public bool ProductWithReleases { get; set; }
+        /// <summary>
         /// Enviroment data like server name and database name
         /// </summary>
         public string EnvironmentData { get; set; }
@@ -512,7 +516,7 @@ namespace LicenseCheckerCommon
         /// It converts the expiration date
         /// </summary>
         /// <returns>return DateTime value</returns>
-        DateTime ConvertExpirationDate()
+        public DateTime ConvertExpirationDate()
         {
             if (LicenseResponse.expirationDate == null) return DateTime.MaxValue;
 
@@ -915,9 +919,6 @@ namespace LicenseCheckerCommon
 
     #region Pubblic Class --------------------------------------------------------
 
-
-
-    public enum EsitoLC { Positivo, Negativo, Errore };
 
 
     /// <summary>

@@ -1,8 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Web.Script.Serialization;
 
 namespace LicenseCheckerCommon
 {
+    #region "Interface ICommon"
+    /// <summary>
+    /// Fixed GUID and DispIds let late-bound COM callers invoke members by number; keep both stable
+    /// when adding methods.
+    /// </summary>
+    [System.Runtime.InteropServices.Guid("E10BEBB1-9C59-417D-BB8B-D3615C154253")]
+    [System.Runtime.InteropServices.ComVisible(true)]
     public interface ICommon
     {
         /// <summary>
@@ -47,8 +55,10 @@ namespace LicenseCheckerCommon
 
         /// <summary>
         /// Restituisce la risposta in formto COM
+        /// Response SOAP chiamata licensemanager (test)
         /// </summary>
         /// <returns>restistuisce objetct</returns>
+        [System.Runtime.InteropServices.DispId(1)]
         COM_LicenseResponse GetLicenseResponse();
 
         /// <summary>
@@ -61,10 +71,19 @@ namespace LicenseCheckerCommon
 
         /// <summary>
         /// imposta il valore di TestVersion, che abilita il file di log
+        /// Impostare a true se si vuole utilizzare il wcf di test, altrimenti se il parametro è false viene chiamato il wcf di produzione
         /// </summary>
         /// <param name="a_TestVersion">booleana testversion</param>
         /// <returns></returns>
+        [System.Runtime.InteropServices.DispId(2)]
         bool SetTestVersion(bool a_TestVersion);
+
+        /// <summary>
+        /// Records an error from the given source; the bool result reports whether logging
+        /// succeeded.
+        /// </summary>
+        [System.Runtime.InteropServices.DispId(3)]
+        bool SetLogError(string p_Source, string p_Error);
 
         /// <summary>
         /// ritorna true se il certificato contiene comodo all'interno del campo issuer e *.licenseserver.example all'interno del campo subject
@@ -89,8 +108,10 @@ namespace LicenseCheckerCommon
 
         /// <summary>
         /// Controlla se ci sono update per il DLL di chiamata
+        /// Returns the concrete class rather than the interface, so COM callers see the class type.
         /// </summary>
         /// <returns>Update detail</returns>
+        [System.Runtime.InteropServices.DispId(4)]
         CheckUpdatesDetail CheckUpdates();
 
         /// <summary>
@@ -101,8 +122,11 @@ namespace LicenseCheckerCommon
 
         /// <summary>
         /// Aggiorna il valore UseNetworkInterface.
+        /// DispId 5 is the next free number; new members should continue the sequence, not reuse
+        /// one.
         /// </summary>
         /// <param name="p_use">Nuovo valore</param>
+        [System.Runtime.InteropServices.DispId(5)]
         void SetUseNetworkInterface(bool p_use);
 
         /// <summary>
@@ -142,4 +166,5 @@ namespace LicenseCheckerCommon
         /// <returns></returns>
         GetReleaseFile_Res GetReleaseFile(int p_releaseID);
     }
+    #endregion
 }

@@ -183,7 +183,7 @@ namespace LicenseCheckerCommon
             {
                 if (m_Common.UseNetworkInterface)
                 {
-                    var interfaces = NetworkInterface.GetAllNetworkInterfaces();
+                    var interfaces = NetworkInterface.GetAllNetworkInterfaces().Where(nic => nic.OperationalStatus == OperationalStatus.Up).ToArray();
                     if (interfaces.Length == 0)
                     {
                         return MSMachineGUID;

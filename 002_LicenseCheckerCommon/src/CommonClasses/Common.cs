@@ -149,23 +149,6 @@ namespace LicenseCheckerCommon
         Errore
     }
 
-    [System.Runtime.InteropServices.ComVisible(true)]
-    [System.Runtime.InteropServices.Guid("4A9587CF-0672-489F-923C-286BC864C4B0")]
-    public interface ICOM_LicenseResponse
-    {
-        string LicenseID { get; set; }
-        string DeviceName { get; set; }
-        EnabledModule[] EnabledModules { get; set; }
-        string CreationDate { get; set; }
-        string ExpirationDate { get; set; }
-        ExtraData[] ExtraData { get; set; }
-        string Messaggio { get; set; }
-        string FileName { get; set; }
-        string Seats { get; set; }
-        string SeatsUsed { get; set; }
-        string LicenseSerial { get; set; }
-    }
-
 }
 
 #region Custom Properties
