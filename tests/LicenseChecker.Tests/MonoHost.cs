@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Configuration;
 using System.Net;
+using LicenseCheckerCommon;
 using Microsoft.Win32;
 using Xunit;
 
@@ -10,8 +12,9 @@ namespace LicenseChecker.Tests
 {
     /// <summary>
     /// Does the host's part for the test run: a machine GUID in a registry and an AppData folder of the
-    /// run's own (Mono's registry starts empty), and the licence server's stand-in on the port that
-    /// App.config names. Every test class shares it, so the tests run one at a time.
+    /// run's own (Mono's registry starts empty), and the licence server's stand-in on a port of the
+    /// tests' own, which the WebServiceUrl setting points at. Every test class shares it, so the tests
+    /// run one at a time.
     /// </summary>
     public sealed class MonoHost : IDisposable
     {
@@ -28,12 +31,20 @@ namespace LicenseChecker.Tests
 
         public MonoHost()
         {
+            Directory.CreateDirectory(Path.Combine(m_Folder, "config"));
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(m_Folder, "registry"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_Folder, "config"));
+            // a desktop folder of the run's own, where Mono's file dialog opens
+            Directory.CreateDirectory(Path.Combine(m_Folder, "Desktop"));
+            File.WriteAllText(Path.Combine(m_Folder, "config", "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + Path.Combine(m_Folder, "Desktop") + "\"\n");
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Cryptography"))
             {
                 key.SetValue("MachineGuid", MachineGuid);
             }
+            // a host program names the URL in its App.config; under the test runner Mono's settings
+            // provider finds no entry assembly to read a config from, so the host sets it
+            var settings = (ApplicationSettingsBase)typeof(Common).Assembly.GetType("LicenseCheckerCommon.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["WebServiceUrl"] = "http://127.0.0.1:" + Port + LicenseServer.Program.ServicePath;
             Console.SetOut(TextWriter.Synchronized(m_ServerOutput));
             StartServer();
         }
