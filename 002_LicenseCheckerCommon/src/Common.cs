@@ -762,7 +762,7 @@ namespace LicenseCheckerCommon
 
             float v;
 
-            if (!float.TryParse(ProductVersion.Replace(".",","), out v))
+            if (!float.TryParse(ProductVersion, NumberStyles.Float, CultureInfo.InvariantCulture, out v))
             {
                 returnValue.Esito = false;
                 Log_Error("CheckUpdates", string.Format("versione {0} non valida", ProductVersion));
