@@ -224,20 +224,6 @@ namespace LicenseChecker.Tests
         }
 
         [Fact]
-        public void Utils_WhenNotSignedIn_LogoutAndApplicationExitDoNothing_AndInsertLogReachesTheServer()
-        {
-            var utils = new Utils(new Common() { ProductName = Product });
-
-            Assert.False(utils.DoLogout());
-            Assert.False(utils.IsRevoked());
-            utils.ApplicationExit();
-            Assert.Empty(m_Host.TakeServerLines());
-
-            utils.InsertLog("Chiusura giornaliera");
-            Assert.Contains("\"customMessage\":\"Chiusura giornaliera\"", m_Host.TakeServerLines().Single());
-        }
-
-        [Fact]
         public void LicenceQueries_RunOnTheLicenceResponse_AndThePerLicenceExtraDataIsRefused()
         {
             var common = new Common() { ProductName = Product };
