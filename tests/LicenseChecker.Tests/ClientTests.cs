@@ -35,9 +35,7 @@ namespace LicenseChecker.Tests
                 {
                     deviceId = FormsScript.Find<TextBox>(f, "txt_Identificativo").Text;
                     version = FormsScript.Find<Label>(f, "labelVersion").Text;
-                    FormsScript.Find<TextBox>(f, "txt_Username").Text = "mario.rossi";
-                    FormsScript.Find<TextBox>(f, "txt_Password").Text = "segreta";
-                    FormsScript.Find<Button>(f, "btn_Login").PerformClick();
+                    SignIn(f);
                 })
                 .Message())
             {
@@ -94,8 +92,7 @@ namespace LicenseChecker.Tests
                     shown.Add(password.PasswordChar);
                     FormsScript.Click(eye);
                     shown.Add(password.PasswordChar);
-                    typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                        .Invoke(password, new object[] { new KeyPressEventArgs('\r') });
+                    FormsScript.KeyPress(password, '\r');
                 })
                 .Message())
             {
@@ -115,12 +112,7 @@ namespace LicenseChecker.Tests
             try
             {
                 using (var script = new FormsScript()
-                    .On("frm_Login", f =>
-                    {
-                        FormsScript.Find<TextBox>(f, "txt_Username").Text = "mario.rossi";
-                        FormsScript.Find<TextBox>(f, "txt_Password").Text = "segreta";
-                        FormsScript.Find<Button>(f, "btn_Login").PerformClick();
-                    })
+                    .On("frm_Login", SignIn)
                     .Message())
                 {
                     var common = new wfrm_login().openLoginForm(Product, "1.0", "Server: localhost");
@@ -193,6 +185,16 @@ namespace LicenseChecker.Tests
             Assert.Equal(deviceId, clipboard);
             string stored = new Common() { ProductName = Product }.RU.CommonAppDataFilePath;
             Assert.False(File.Exists(stored) && File.ReadAllText(stored).Contains(File.ReadAllLines(otherInterface)[0]));
+        }
+
+        /// <summary>
+        /// Types the credentials the stand-in refuses and presses Login
+        /// </summary>
+        static void SignIn(Form p_login)
+        {
+            FormsScript.Find<TextBox>(p_login, "txt_Username").Text = "mario.rossi";
+            FormsScript.Find<TextBox>(p_login, "txt_Password").Text = "segreta";
+            FormsScript.Find<Button>(p_login, "btn_Login").PerformClick();
         }
 
         string LicenceFile(string p_name, string p_machineId)

@@ -79,7 +79,20 @@ namespace LicenseChecker.Tests
         /// </summary>
         public static void Click(Control p_control)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p_control, new object[] { EventArgs.Empty });
+            Raise(p_control, "OnClick", EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Raises a control's KeyPress, as typing the key in it does
+        /// </summary>
+        public static void KeyPress(Control p_control, char p_key)
+        {
+            Raise(p_control, "OnKeyPress", new KeyPressEventArgs(p_key));
+        }
+
+        static void Raise(Control p_control, string p_method, EventArgs p_args)
+        {
+            typeof(Control).GetMethod(p_method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p_control, new object[] { p_args });
         }
 
         static bool IsMessageBox(Form p_form)
