@@ -97,8 +97,7 @@ namespace LicenseServer
                         SendReleaseFile(p_context, argument);
                         break;
                     default:
-                        p_context.Response.StatusCode = 404;
-                        p_context.Response.Close();
+                        NotFound(p_context);
                         break;
                 }
             }
@@ -112,10 +111,20 @@ namespace LicenseServer
 
         static void Reply(HttpListenerContext p_context, object p_data)
         {
-            var bytes = Encoding.UTF8.GetBytes(m_Serializer.Serialize(p_data));
-            p_context.Response.ContentType = "application/json";
-            p_context.Response.ContentLength64 = bytes.Length;
-            p_context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            Send(p_context, "application/json", Encoding.UTF8.GetBytes(m_Serializer.Serialize(p_data)));
+        }
+
+        static void Send(HttpListenerContext p_context, string p_contentType, byte[] p_bytes)
+        {
+            p_context.Response.ContentType = p_contentType;
+            p_context.Response.ContentLength64 = p_bytes.Length;
+            p_context.Response.OutputStream.Write(p_bytes, 0, p_bytes.Length);
+            p_context.Response.Close();
+        }
+
+        static void NotFound(HttpListenerContext p_context)
+        {
+            p_context.Response.StatusCode = 404;
             p_context.Response.Close();
         }
 
@@ -166,17 +175,12 @@ namespace LicenseServer
             var release = Releases().FirstOrDefault(r => Convert.ToString(r["Id"]) == p_id);
             if (release == null)
             {
-                p_context.Response.StatusCode = 404;
-                p_context.Response.Close();
+                NotFound(p_context);
                 return;
             }
             string fileName = (string)release["FileName"];
-            var bytes = File.ReadAllBytes(Path.Combine(ReleasesFolder, fileName));
-            p_context.Response.ContentType = "application/octet-stream";
             p_context.Response.AddHeader("Content-Disposition", "attachment; filename=\"" + fileName + "\"");
-            p_context.Response.ContentLength64 = bytes.Length;
-            p_context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            p_context.Response.Close();
+            Send(p_context, "application/octet-stream", File.ReadAllBytes(Path.Combine(ReleasesFolder, fileName)));
         }
 
         #endregion
