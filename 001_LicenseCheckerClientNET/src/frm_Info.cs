@@ -254,7 +254,7 @@ namespace LicenseCheckerClientNET
             //Getting the Web Response.
             try
             {
-                request.GetResponse();
+                request.GetResponse().Close();
                 //If no exception thrown, webrequest.getresponse() succeeded so return true (page exists)
             }
             catch

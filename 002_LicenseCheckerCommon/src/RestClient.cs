@@ -212,7 +212,7 @@ namespace LicenseCheckerCommon
             {
                 var responseValue = string.Empty;
 
-                if (response.StatusCode != HttpStatusCode.OK)
+                if ((int)response.StatusCode < 200 || (int)response.StatusCode > 299)
                 {
                     throw new ApplicationException(string.Format("Request failed. Received HTTP {0}", response.StatusCode));
                 }
