@@ -53,19 +53,16 @@ namespace LicenseServer
         static void Handle(HttpListenerContext p_context)
         {
             var request = p_context.Request;
-            string operation = request.Url.AbsolutePath.Substring(ServicePath.Length);
-            string argument = "";
-            if (operation.Contains("/"))
-            {
-                argument = operation.Substring(operation.IndexOf('/') + 1);
-                operation = operation.Substring(0, operation.IndexOf('/'));
-            }
+            string path = request.Url.AbsolutePath.Substring(ServicePath.Length);
+            int slash = path.IndexOf('/');
+            string operation = slash < 0 ? path : path.Substring(0, slash);
+            string argument = slash < 0 ? "" : path.Substring(slash + 1);
             string body;
             using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
             {
                 body = reader.ReadToEnd();
             }
-            Console.WriteLine("{0} {1} {2}", request.HttpMethod, operation + (argument == "" ? "" : "/" + argument), body);
+            Console.WriteLine("{0} {1} {2}", request.HttpMethod, path, body);
 
             try
             {

@@ -73,7 +73,7 @@ namespace LicenseChecker.Tests
 
         public void Dispose()
         {
-            m_Server.Close();
+            StopServer();
             Console.SetOut(m_Console);
             try { Directory.Delete(m_Folder, true); } catch (IOException) { }
         }
