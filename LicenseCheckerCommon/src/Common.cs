@@ -79,7 +79,7 @@ namespace LicenseCheckerCommon
         {
             if (forceTls)
             {
-                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288;
+                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolTypeExtensions.Tls13;
             }
         }
 
@@ -532,7 +532,6 @@ namespace LicenseCheckerCommon
         {
             if (LicenseResponse.CreationDate == null) return DateTime.MinValue;
 
-            DateTime crdate = DateTime.MinValue;
             return DateTime.ParseExact(LicenseResponse.CreationDate, "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
@@ -771,7 +770,6 @@ namespace LicenseCheckerCommon
 
             try
             {
-                pars.appname = ProductName;
                 pars.version = v;
 
                 RestClient client = new RestClient();
@@ -896,7 +894,7 @@ namespace LicenseCheckerCommon
         {
             var authString = $"{Properties.Settings.Default.WebServiceUsername}:{Properties.Settings.Default.WebServicePassword}";
             var authStringBytes = System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(authString));
-            return $"{"Basic"} {authStringBytes}";
+            return $"Basic {authStringBytes}";
         }
 
         /// <summary>

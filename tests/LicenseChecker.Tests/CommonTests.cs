@@ -158,7 +158,7 @@ namespace LicenseChecker.Tests
             {
                 new Common(true);
 
-                Assert.Equal(SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | (SecurityProtocolType)12288, ServicePointManager.SecurityProtocol);
+                Assert.Equal(SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolTypeExtensions.Tls13, ServicePointManager.SecurityProtocol);
             }
             finally
             {
