@@ -145,11 +145,11 @@ namespace LicenseCheckerCommon
             return MakeRequest("");
         }
 
-        public string MakeRequest(object postData,List<string> p_ExcludedProperties,List<Type> p_ExcludedTypes)
+        public string MakeRequest(object postData,List<string> p_ExcludedProperties,List<Type> p_Types)
         {
             JavaScriptSerializer json = new JavaScriptSerializer();
 
-            json.RegisterConverters(new[] { new CustomPropertiesSerializer(p_ExcludedProperties, p_ExcludedTypes) });
+            json.RegisterConverters(new[] { new CustomPropertiesSerializer(p_ExcludedProperties, p_Types) });
 
 
             PostData = json.Serialize(postData);
@@ -157,11 +157,11 @@ namespace LicenseCheckerCommon
             return MakeRequest("");
         }
 
-        public string MakeRequestNotNull(object postData, List<Type> p_ExcludedTypes)
+        public string MakeRequestNotNull(object postData, List<Type> p_Types)
         {
             JavaScriptSerializer json = new JavaScriptSerializer();
 
-            json.RegisterConverters(new[] { new NullPropertiesConverter( p_ExcludedTypes) });
+            json.RegisterConverters(new[] { new NullPropertiesConverter( p_Types) });
 
 
             PostData = json.Serialize(postData);
