@@ -63,7 +63,7 @@ namespace LicenseCheckerClientNET
         public frm_Info(string productName, string productVersion, string environmentData, bool productWithReleases)
         {
             this.InitializeComponent();
-            lvModules.Columns[0].Width = 135;
+            lvColName.Width = 135;
             lvColDate.Width = 70;
 
             m_Common = new Common();
@@ -244,7 +244,7 @@ namespace LicenseCheckerClientNET
         }
         public static bool URLExists(string url)
         {
-            bool brokenLink = true;
+            bool urlExists = true;
             //Creating the WebRequest
             WebRequest request = WebRequest.Create(url);
             // Setting Timeout to speed up question if not present.
@@ -260,9 +260,9 @@ namespace LicenseCheckerClientNET
             catch
             {
                 //If exception thrown, then couldn't get response from address so it doesn't exist.
-                brokenLink = false;
+                urlExists = false;
             }
-            return brokenLink;
+            return urlExists;
         }
         public void CenterWindow()
         {
